@@ -1,0 +1,7 @@
+namespace Common.Infrastructure.ApplicationEnvironment
+{
+    public interface IPathsProvider
+    {
+        string GetAppSettingsFolder();
+    }
+}

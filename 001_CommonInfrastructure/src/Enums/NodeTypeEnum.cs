@@ -1,0 +1,12 @@
+namespace Common.Infrastructure.Enums
+{
+    public enum NodeTypeEnum
+    {
+        Folder,
+        Album,
+        SingleImageEdits,
+        RecentAdded,
+        RecentlyEdited,
+        LostEdits
+    }
+}

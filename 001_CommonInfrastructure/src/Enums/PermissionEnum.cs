@@ -1,0 +1,36 @@
+namespace Common.Infrastructure.Enums
+{
+    public enum PermissionEnum
+    {
+        LoadRAWImages,
+        Load32bitImages,
+        LoadMore3ImgesToHDR,
+        LoadDocument,
+        SaveDocument,
+        LightroomPlugin,
+        PhotoshopPlugin,
+        PhotoshopElementsPlugin,
+        LuminosityMask,
+        LinearGradientMask,
+        RadialGradientMask,
+        FeatherDensity,
+        DodgeBurn,
+        ChromaticAbberationReduction,
+        Transform,
+        LensCorrection,
+        History,
+        UserPresets,
+        TreyRatcliffPresets,
+        CaptainKimoPresets,
+        SergeRamelliPresets,
+        ExportNotOnlysRGB,
+        ResizeOnExport,
+        SharpenOnExport,
+        BatchProcessing,
+        LoadBracketsAsNewLayer,
+        LoadHDRImageFormats,
+        ShowRightPanel,
+        HidePresetsList,
+        ToolsBesidesCrop
+    }
+}

@@ -1,0 +1,10 @@
+namespace Common.Plugin.Enums
+{
+    public enum PluginEnum
+    {
+        StandAlone,
+        Photoshop,
+        PhotoshopElements,
+        Lightroom
+    }
+}
