@@ -8,7 +8,7 @@ using Common.Plugin;
 using Common.Plugin.Enums;
 using Common.Web.Enums;
 using Common.Web.Interfaces;
-using Common.Web.Tunnel;
+using Common.Web.DataModels;
 using Common.Infrastructure.Extensions;
 
 namespace Common.Web.Helpers
@@ -396,7 +396,7 @@ namespace Common.Web.Helpers
         private async Task<bool> SendAnalyticsAsync(Dictionary<string, string> dict, string url)
         {
             string dataString = SpecialWebHelper.BuildRequestData(dict);
-            SerialValidationResultResponse data = await SpecialWebHelper.GetServerResultAsync(url, dataString);
+            ResponseData data = await SpecialWebHelper.GetServerResultAsync(url, dataString);
 
             return data.Result == SerialValidationResultEnum.SuccessfullyValidated;
         }
