@@ -2,7 +2,6 @@ using System;
 using System.Threading;
 using System.Windows;
 using Common.Core.Interfaces;
-using Common.Core.Events.EventArgs;
 using Common.Core.Managers;
 using Common.Core.Models.History;
 using Common.Infrastructure.Enums;

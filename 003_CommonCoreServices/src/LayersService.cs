@@ -217,13 +217,13 @@ namespace Common.Core.Services
 
 		public void ChangeLayerEnabled(IImageDocument document, uint layerID, CancellationToken cancellationToken)
 		{
-			// Holds the layer object, so LayerEnabled below may already reflect the toggle.
 			var layer = _layersManager.GetLayer(document, layerID);
+			// Read before the toggle, since the layer object reflects it at once.
+			var wasDisabled = layer.LayerEnabled == LayerEnabledEnum.Disable;
 			_layersManager.ChangeLayerEnabled(document, layerID);
 
-		    // Chooses "Enabled" when the state reads Disable, which assumes the state has not been
-		    // toggled on this object yet.
-		    var name = string.Format(layer.LayerEnabled == LayerEnabledEnum.Disable ? TranslatorExtension.Translate("{0}: Enabled") : TranslatorExtension.Translate("{0}: Disabled"), layer.Name);
+		    // A layer that was disabled is now enabled, and the other way round.
+		    var name = string.Format(wasDisabled ? TranslatorExtension.Translate("{0}: Enabled") : TranslatorExtension.Translate("{0}: Disabled"), layer.Name);
 			_historyService.AddStep(name, cancellationToken, addInLastStep: true);
 		}
 

@@ -1,0 +1,8 @@
+namespace Common.Core.Enums
+{
+    public enum LayerTypeEnum
+    {
+        Adjustment,
+        Image
+    }
+}

@@ -1,0 +1,7 @@
+namespace Common.Core.Interfaces
+{
+    public interface IImageLoader
+    {
+        IImageDocument LoadImage(string path);
+    }
+}

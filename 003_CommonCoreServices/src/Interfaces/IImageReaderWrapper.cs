@@ -1,0 +1,9 @@
+using MiplWrapper;
+
+namespace Common.Core.Interfaces
+{
+    public interface IImageReaderWrapper
+    {
+        IMiplImage ReadImage(string path);
+    }
+}
