@@ -1,0 +1,14 @@
+namespace Sydalin.DAM.Core.Settings
+{
+    public class DAMSettings
+    {
+        public int LaunchNumber { get; set; }
+        public bool IsFirstLaunch { get; set; } = true;
+        public string CatalogPath { get; set; }
+
+        /// <summary>
+        /// The image the program was started with, opened once the main content is shown.
+        /// </summary>
+        public string ImagePath { get; set; }
+    }
+}
