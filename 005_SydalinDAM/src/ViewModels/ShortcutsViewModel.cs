@@ -14,8 +14,8 @@ namespace Sydalin.DAM.ViewModels
         public void InitShortcuts()
         {
             var window = Application.Current.MainWindow;
-            window.InputBindings.Add(new KeyBinding(NavigateTo(ViewModesEnum.Gallery), Key.G, ModifierKeys.None));
-            window.InputBindings.Add(new KeyBinding(NavigateTo(ViewModesEnum.SingleImage), Key.E, ModifierKeys.None));
+            window.InputBindings.Add(new KeyBinding { Command = NavigateTo(ViewModesEnum.Gallery), Key = Key.G });
+            window.InputBindings.Add(new KeyBinding { Command = NavigateTo(ViewModesEnum.SingleImage), Key = Key.E });
         }
 
         private static CommandMediator NavigateTo(ViewModesEnum viewMode)
