@@ -5,12 +5,16 @@ using Common.App;
 using Common.Core.Interfaces;
 using Common.Core.Services;
 using Common.Infrastructure.ApplicationEnvironment;
+using Common.Infrastructure.Enums;
+using Common.Infrastructure.Events.Navigation;
 using Common.Infrastructure.Interfaces.Dialogs;
 using Common.Infrastructure.Logics;
 using Sydalin.DAM.About.ViewModels;
+using Sydalin.DAM.Core.Containers;
 using Sydalin.DAM.Core.Logics;
 using Sydalin.DAM.Core.Settings;
 using Sydalin.DAM.Infrastructure;
+using Sydalin.DAM.MainContent.ViewModels;
 using Unity;
 using Xunit;
 
@@ -79,6 +83,19 @@ namespace Sydalin.Tests
             var document = container.Resolve<IImageLoader>().LoadImage(TestImages.WritePng(8, 6));
             layers.AddAdjustmentLayerAfterCurrent(document, default);
             Assert.Equal(2, document.Layers.Count);
+        }
+
+        [Fact]
+        public void MainContentShowsTheViewNavigatedTo()
+        {
+            var container = new DAMContainer(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "catalog.sydcat"));
+            var viewModel = new MainContentViewModel(null, null, null, container, false);
+            var navigation = EventContainer.EventInstance.EventAggregator.GetEvent<NavigationToModuleEvent>();
+
+            navigation.Publish(NavigationToViewEnum.Picker);
+            Assert.Equal(ViewModesEnum.SingleImage, viewModel.ViewMode);
+            navigation.Publish(NavigationToViewEnum.Gallery);
+            Assert.Equal(ViewModesEnum.Gallery, viewModel.ViewMode);
         }
 
         private class AnsweringDialog : ICatalogDialog

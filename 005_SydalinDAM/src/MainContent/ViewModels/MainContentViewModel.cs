@@ -5,6 +5,7 @@ using Common.Core.Interfaces;
 using Common.Infrastructure.ApplicationEnvironment;
 using Common.Infrastructure.Common.Extensions;
 using Common.Infrastructure.Enums;
+using Common.Infrastructure.Events.Navigation;
 using Common.Infrastructure.Logics;
 using Common.Licensing.Models;
 using Common.MVVM;
@@ -21,11 +22,13 @@ namespace Sydalin.DAM.MainContent.ViewModels
     {
         private readonly IImageLoader _loader;
         private IImageDocument _document;
+        private ViewModesEnum _viewMode;
 
         public MainContentViewModel(IImageReaderWrapper reader, IImageLoader loader, IPathsProvider pathsProvider, DAMContainer container, bool isFirstLaunch)
         {
             _loader = loader;
             Container = container;
+            EventContainer.EventInstance.EventAggregator.GetEvent<NavigationToModuleEvent>().Subscribe(OnNavigationToModule);
             CheckActivationAsync().DontAwait();
         }
 
@@ -47,6 +50,19 @@ namespace Sydalin.DAM.MainContent.ViewModels
         }
 
         /// <summary>
+        /// The view that is shown: the gallery of the catalog or the open image.
+        /// </summary>
+        public ViewModesEnum ViewMode
+        {
+            get => _viewMode;
+            private set
+            {
+                _viewMode = value;
+                RaisePropertyChanged(nameof(ViewMode));
+            }
+        }
+
+        /// <summary>
         /// Opens the image the settings keep, if there is one, in the single image view.
         /// </summary>
         public void LoadImageFromSettings()
@@ -62,6 +78,18 @@ namespace Sydalin.DAM.MainContent.ViewModels
         public void SetFirstView()
         {
             NavigationManager.Instance.NavigateToViewMode(ViewModesEnum.Gallery);
+        }
+
+        private void OnNavigationToModule(NavigationToViewEnum module)
+        {
+            if (module == NavigationToViewEnum.Gallery)
+            {
+                ViewMode = ViewModesEnum.Gallery;
+            }
+            else if (module == NavigationToViewEnum.Preview || module == NavigationToViewEnum.Picker)
+            {
+                ViewMode = ViewModesEnum.SingleImage;
+            }
         }
 
         private async Task CheckActivationAsync()
