@@ -46,11 +46,13 @@ namespace Sydalin.Tests
             Assert.True(first.DAMSettings.IsFirstLaunch);
             first.DAMSettings.LaunchNumber++;
             first.DAMSettings.IsFirstLaunch = false;
+            first.DAMSettings.ImagePath = "started with.png";
             first.Save();
 
             var second = new SettingsProvider(paths);
             Assert.Equal(1, second.DAMSettings.LaunchNumber);
             Assert.False(second.DAMSettings.IsFirstLaunch);
+            Assert.Null(second.DAMSettings.ImagePath);
             Directory.Delete(paths.GetAppSettingsFolder(), true);
         }
 

@@ -1,3 +1,5 @@
+using Newtonsoft.Json;
+
 namespace Sydalin.DAM.Core.Settings
 {
     public class DAMSettings
@@ -9,6 +11,7 @@ namespace Sydalin.DAM.Core.Settings
         /// <summary>
         /// The image the program was started with, opened once the main content is shown.
         /// </summary>
+        [JsonIgnore]
         public string ImagePath { get; set; }
     }
 }
