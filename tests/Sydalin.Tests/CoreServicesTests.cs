@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
@@ -135,6 +136,16 @@ namespace Sydalin.Tests
             await _layers.CancelCloneAndStampAsync(_document, cancelledId, _token);
             Assert.DoesNotContain(_document.Layers, x => x.ID == cancelledId);
             Assert.Equal(new[] { AnalyticsEventsEnum.StampToolApplied, AnalyticsEventsEnum.StampToolCanceled }, _analytics.Events.ToArray());
+        }
+
+        [Fact]
+        public void CancelledAddLeavesTheLayersAsTheyWere()
+        {
+            var cancelled = new CancellationToken(true);
+
+            Assert.Throws<OperationCanceledException>(() => _layers.AddAdjustmentLayerAfterCurrent(_document, cancelled));
+            Assert.Single(_document.Layers);
+            Assert.Empty(_analytics.Events);
         }
 
         [Fact]

@@ -125,12 +125,14 @@ namespace Common.Core.Managers
 
         public void AddAdjustmentLayerAfterCurrent(IImageDocument document, CancellationToken cancellationToken)
         {
+            cancellationToken.ThrowIfCancellationRequested();
             var layer = new Layer(NextID(document), "Layer " + (document.Layers.Count + 1), LayerTypeEnum.Adjustment);
             InsertAfter(document, document.CurrentLayer, layer, true);
         }
 
         public ILayer AddImageLayerAfterCurrent(IImageDocument document, IMiplImage image, string layerName, string cacheImageSource, CancellationToken cancellationToken)
         {
+            cancellationToken.ThrowIfCancellationRequested();
             var layer = new Layer(NextID(document), layerName, LayerTypeEnum.Image) { Image = image, ImageSource = cacheImageSource };
             InsertAfter(document, document.CurrentLayer, layer, true);
             return layer;
@@ -138,6 +140,7 @@ namespace Common.Core.Managers
 
         public void AddImageLayerAfterLayer(IImageDocument document, AddImageLayerParameters parameters, CancellationToken cancellationToken)
         {
+            cancellationToken.ThrowIfCancellationRequested();
             var layer = new Layer(NextID(document), parameters.LayerName, LayerTypeEnum.Image)
             {
                 Image = parameters.Image,
@@ -149,6 +152,7 @@ namespace Common.Core.Managers
 
         public void AddCopyImageLayerAfter(IImageDocument document, ILayer layerToCopy, IMiplImage image, CancellationToken cancellationToken)
         {
+            cancellationToken.ThrowIfCancellationRequested();
             var layer = CopyOf(document, layerToCopy, LayerTypeEnum.Image);
             layer.Image = image;
             layer.ImageSource = layerToCopy.ImageSource;
@@ -157,6 +161,7 @@ namespace Common.Core.Managers
 
         public void AddCopyAdjustmentLayerAfter(IImageDocument document, ILayer layerToCopy, CancellationToken cancellationToken)
         {
+            cancellationToken.ThrowIfCancellationRequested();
             InsertAfter(document, layerToCopy, CopyOf(document, layerToCopy, LayerTypeEnum.Adjustment), true);
         }
 
@@ -180,6 +185,7 @@ namespace Common.Core.Managers
 
         public IFilterDTO GetLensCorrectionFilter(IImageDocument document, uint layerID, CancellationToken cancellationToken)
         {
+            cancellationToken.ThrowIfCancellationRequested();
             return GetLayer(document, layerID).Filters.FirstOrDefault(x => x.Name == FilterDTO.LensCorrectionName);
         }
 
@@ -301,6 +307,7 @@ namespace Common.Core.Managers
         /// </summary>
         public Task<uint> PrepareCloneAndStampAsync(IImageDocument document, uint operateOnLayerID, CancellationToken cancellationToken)
         {
+            cancellationToken.ThrowIfCancellationRequested();
             var operateOnLayer = GetLayer(document, operateOnLayerID);
             var layer = new Layer(NextID(document), "Clone And Stamp", LayerTypeEnum.Image);
             _cloneAndStampManager.SetSource(operateOnLayer.Image ?? StampVisibleLayers(document, operateOnLayer));
@@ -316,6 +323,7 @@ namespace Common.Core.Managers
         public Task CompleteCloneAndStampAsync(IImageDocument document, uint cloneAndStampLayerID, IMiplImage image, string layerName,
             string cacheImageSource, CancellationToken cancellationToken)
         {
+            cancellationToken.ThrowIfCancellationRequested();
             var layer = GetLayer(document, cloneAndStampLayerID);
             layer.Name = layerName;
             layer.Image = image;
@@ -325,6 +333,7 @@ namespace Common.Core.Managers
 
         public Task CancelCloneAndStampAsync(IImageDocument document, uint cloneAndStampLayerID, CancellationToken cancellationToken)
         {
+            cancellationToken.ThrowIfCancellationRequested();
             RemoveLayer(document, cloneAndStampLayerID);
             return Task.CompletedTask;
         }
@@ -341,6 +350,7 @@ namespace Common.Core.Managers
 
         public Task SetTransformMatrixWaitRenderAsync(IImageDocument document, SetTransformMatrixParameters parameters, CancellationToken cancellationToken)
         {
+            cancellationToken.ThrowIfCancellationRequested();
             GetLayer(document, parameters.LayerID).Transform = parameters.Matrix;
             return Task.CompletedTask;
         }
