@@ -91,6 +91,7 @@ namespace OnlineServices
 
             var bytes = Encoding.UTF8.GetBytes(answer);
             context.Response.ContentType = "application/json";
+            context.Response.ContentLength64 = bytes.Length;
             context.Response.OutputStream.Write(bytes, 0, bytes.Length);
             context.Response.Close();
         }

@@ -43,6 +43,7 @@ namespace Sydalin.Tests
                 {
                     var context = _listener.GetContext();
                     var bytes = Encoding.UTF8.GetBytes(Body);
+                    context.Response.ContentLength64 = bytes.Length;
                     context.Response.OutputStream.Write(bytes, 0, bytes.Length);
                     context.Response.Close();
                 }
