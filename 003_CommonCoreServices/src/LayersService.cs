@@ -114,10 +114,8 @@ namespace Common.Core.Services
 		public void SetFiltersAmount(IImageDocument document, uint layerID, double amount, CancellationToken cancellationToken)
 		{
 			_layersManager.SetFiltersAmount(document, layerID, amount);
-			// The step name uses CurrentLayer rather than layerID, so it can name a different
-			// layer when layerID is not the current one. Amount is scaled and truncated, e.g.
-			// 0.756 gives 75.
-			string name = $"{TranslatorExtension.Translate("{0}: Adjustments Amount + {1}")}".FormatWith(document.CurrentLayer.Name, (int)(amount * 100));
+			// Amount is scaled and truncated, e.g. 0.756 gives 75.
+			string name = $"{TranslatorExtension.Translate("{0}: Adjustments Amount + {1}")}".FormatWith(_layersManager.GetLayer(document, layerID).Name, (int)(amount * 100));
 			_historyService.AddStep(name, cancellationToken, addInLastStep: true);
 		}
 
@@ -125,7 +123,7 @@ namespace Common.Core.Services
 		{
 			_layersManager.SetLayerOpacity(document, layerID, opacity);
 
-			var name = $"{TranslatorExtension.Translate("{0}: Image Opacity")}".FormatWith(document.CurrentLayer.Name);
+			var name = $"{TranslatorExtension.Translate("{0}: Image Opacity")}".FormatWith(_layersManager.GetLayer(document, layerID).Name);
 			// Truncating cast: opacity 0.5 gives "+50", and 0.999 gives "+99".
 			var percent = $"+{(int)(opacity * 100)}";
 			_historyService.AddStep(name, cancellationToken, percent, true);
@@ -336,24 +334,32 @@ namespace Common.Core.Services
 			var resultMiplImage = await _layersManager.GetStampLayersResultAsync(document);
 			var fileName = document.CacheManager.AddMiplImageToCache(resultMiplImage);
 			
+			// A merge cancelled while rendering stops here, before any layer is removed.
+			cancellationToken.ThrowIfCancellationRequested();
+
 			// BeginUpdate and EndUpdate bracket the remove-and-add so they form one update; an
-			// exception in between skips EndUpdate.
+			// exception in between still ends the update.
 			_layersManager.BeginUpdate();
 
-			// Returns the ID the merged layer is inserted after, so the merged layer takes the
-			// position of the removed ones.
-			var layerId = _layersManager.RemoveLayers(document, onlyVisible);
-			_layersManager.AddImageLayerAfterLayer(document,
-				new AddImageLayerParameters(
-					image: resultMiplImage,
-					layerName: GetMergedLayerName(document),
-					cacheImageSource: fileName,
-					layerID:layerId,
-					imageMappingMode: ImageMappingModes.StretchFill,
-					shouldBeActivated: true),
-				cancellationToken);
-
-			_layersManager.EndUpdate(document);
+			try
+			{
+				// Returns the ID the merged layer is inserted after, so the merged layer takes the
+				// position of the removed ones.
+				var layerId = _layersManager.RemoveLayers(document, onlyVisible);
+				_layersManager.AddImageLayerAfterLayer(document,
+					new AddImageLayerParameters(
+						image: resultMiplImage,
+						layerName: GetMergedLayerName(document),
+						cacheImageSource: fileName,
+						layerID:layerId,
+						imageMappingMode: ImageMappingModes.StretchFill,
+						shouldBeActivated: true),
+					cancellationToken);
+			}
+			finally
+			{
+				_layersManager.EndUpdate(document);
+			}
 			
 			string name = $"{TranslatorExtension.Translate("{0}: Added Merged Layer ")}".FormatWith(document.CurrentLayer.Name);
 			_historyService.AddStep(name, cancellationToken, addInLastStep: true);
@@ -384,7 +390,7 @@ namespace Common.Core.Services
 			_layersManager.SetImageMappingMode(document, layerId, imageMappingMode);
 
 			var name = $"{TranslatorExtension.Translate("{0}: Texture Scale Mode Changed to {1}")}"
-				.FormatWith(document.CurrentLayer.Name, imageMappingMode);
+				.FormatWith(_layersManager.GetLayer(document, layerId).Name, imageMappingMode);
 			_historyService.AddStep(name, cancellationToken, addInLastStep: true);
 		}
 

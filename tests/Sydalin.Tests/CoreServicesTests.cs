@@ -100,6 +100,8 @@ namespace Sydalin.Tests
             _layers.ChangeLayerEnabled(_document, _document.CurrentLayer.ID, _token);
             _layers.AddAdjustmentLayerAfterCurrent(_document, _token);
 
+            await Assert.ThrowsAsync<OperationCanceledException>(() => _layers.MergeLayersAsync(_document, true, new CancellationToken(true)));
+            Assert.Equal(3, _document.Layers.Count);
             await _layers.MergeLayersAsync(_document, true, _token);
             Assert.Equal(new[] { "Merged Layer 1", "Layer 2" }, LayerNames);
             Assert.Equal("Merged Layer 1", _document.CurrentLayer.Name);
