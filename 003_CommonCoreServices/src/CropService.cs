@@ -28,21 +28,17 @@ namespace Common.Core.Services
 		}
 
 		/// <summary>
-		/// The history step and analytics are recorded before the crop task completes, so a failed
-		/// crop still leaves a step.
+		/// The history step and analytics are recorded after the crop task completes, so a failed
+		/// crop leaves no step.
 		/// </summary>
-		public Task CropImage(IImageDocument document, ICropAdjustment cropAdjustment, CancellationToken cancellationToken)
+		public async Task CropImage(IImageDocument document, ICropAdjustment cropAdjustment, CancellationToken cancellationToken)
 		{
-			var task = _cropManager.CropImage(document, cropAdjustment, cancellationToken);
+			await _cropManager.CropImage(document, cropAdjustment, cancellationToken);
 
 			string name = $"{TranslatorExtension.Translate("Crop: Apply")}";
 
 			_historyService.AddStep(name, cancellationToken, addInLastStep: true);
 			_= _analyticsHelper.SendAnalyticsAsync(AnalyticsEventsEnum.CropApply, LicenseChecker.Instance.IsTrial);
-
-			// The caller receives the crop task and must await it to see whether the crop
-			// succeeded.
-			return task;
 		}
 
 		public Task<bool> CropCancel()
