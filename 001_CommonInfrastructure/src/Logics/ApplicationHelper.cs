@@ -86,17 +86,19 @@ namespace Common.Infrastructure.Logics
         {
             if (MessageBox.Show(message, "", MessageBoxButton.OKCancel) == MessageBoxResult.OK)
             {
-                // Shutdown is requested first; the elevated copy is started right after, while
-                // this process is still exiting.
-                Application.Current.Shutdown();
-                Elevate();
+                // This process shuts down only once the elevated copy has started, so a declined
+                // UAC prompt leaves it running.
+                if (Elevate())
+                {
+                    Application.Current.Shutdown();
+                }
             }
         }
 
-        private void Elevate()
+        private bool Elevate()
         {
             // UseShellExecute with the runas verb asks Windows for elevation. A declined UAC
-            // prompt throws, which is caught and logged.
+            // prompt throws, which is caught, logged and reported as false.
             var startInfo = new ProcessStartInfo
             {
                 UseShellExecute = true,
@@ -112,7 +114,10 @@ namespace Common.Infrastructure.Logics
             catch (Exception e)
             {
                 Log.Warning(e);
+                return false;
             }
+
+            return true;
         }
         
         /// <summary>
