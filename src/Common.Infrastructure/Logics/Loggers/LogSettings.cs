@@ -6,7 +6,7 @@ namespace Common.Infrastructure.Logics.Loggers
 
     public static class LogSettings
     {
-        private const string СonfigFileName = "debug.conf";
+        private const string ConfigFileName = "debug.conf";
 
         private static bool _isInitNLog;
 
@@ -35,7 +35,7 @@ namespace Common.Infrastructure.Logics.Loggers
             string fileName = Path.Combine(
                 Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData),
                 applicationName,
-                СonfigFileName);
+                ConfigFileName);
 
             try
             {
