@@ -479,7 +479,7 @@ namespace Common.Web.Helpers
             string ram = HardwareHelper.GetRam();
             string videos = HardwareHelper.GetVideos();
             string curResolution = HardwareHelper.GetCurrentResolution();
-            string allResolutions = HardwareHelper.GeAllResolutions();
+            string allResolutions = HardwareHelper.GetAllResolutions();
 
             string locale = System.Threading.Thread.CurrentThread.CurrentUICulture.Name;
 

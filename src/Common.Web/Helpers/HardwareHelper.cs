@@ -46,7 +46,7 @@ namespace Common.Web.Helpers
             return Aggregate(widths.Zip(heights, (width, height) => $"{width}x{height}"), Separator);
         }
 
-        public static string GeAllResolutions() => GetProperties("CIM_VideoControllerResolution", "Caption");
+        public static string GetAllResolutions() => GetProperties("CIM_VideoControllerResolution", "Caption");
 
         #endregion Public Members
 

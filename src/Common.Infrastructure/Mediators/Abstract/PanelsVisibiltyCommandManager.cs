@@ -21,7 +21,7 @@ namespace Common.Infrastructure.Mediators.Abstract
         public abstract CommandMediator LibraryPanelVisibilityChange { get; protected set; }
         public abstract CommandMediator FiltersPanelVisibilityChange { get; protected set; }
         public abstract CommandMediator LayersPanelVisibilityChange { get; protected set; }
-        public abstract CommandMediator HistoharmPanelVisibilityChange { get; protected set; }
+        public abstract CommandMediator HistogramPanelVisibilityChange { get; protected set; }
         public abstract CommandMediator ImageInfoVisibilityChange { get; protected set; }
         /// <summary>
         /// The three HSL commands select which channel is shown; they are not on/off toggles.
