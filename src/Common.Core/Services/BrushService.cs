@@ -127,7 +127,7 @@ namespace Common.Core.Services
         /// </summary>
         public void SaveLinearGradient(CancellationToken cancellationToken)
         {
-            string name = $"{TranslatorExtension.Translate("{0}: Gradient Mask Applied")}".FormatWith(_layoutName);
+            string name = TranslatorExtension.Translate("{0}: Gradient Mask Applied").FormatWith(_layoutName);
 
             _historyService.AddStep(name, cancellationToken, addInLastStep: true);
             _ = _analyticsHelper.SendAnalyticsAsync(AnalyticsEventsEnum.CreateLinearGradientMask, LicenseChecker.Instance.IsTrial);
@@ -135,7 +135,7 @@ namespace Common.Core.Services
 
         public void SaveRadialGradient(CancellationToken cancellationToken)
         {
-            string name = $"{TranslatorExtension.Translate("{0}: Gradient Mask Applied")}".FormatWith(_layoutName);
+            string name = TranslatorExtension.Translate("{0}: Gradient Mask Applied").FormatWith(_layoutName);
 
             _historyService.AddStep(name, cancellationToken, addInLastStep: true);
             _ = _analyticsHelper.SendAnalyticsAsync(AnalyticsEventsEnum.CreateRadialGradientMask, LicenseChecker.Instance.IsTrial);
@@ -150,7 +150,7 @@ namespace Common.Core.Services
                 return;
             }
 
-            string name = $"{TranslatorExtension.Translate("{0}: Strokes Finished")}".FormatWith(_layoutName);
+            string name = TranslatorExtension.Translate("{0}: Strokes Finished").FormatWith(_layoutName);
             _historyService.AddStep(name, cancellationToken, addInLastStep: true);
             _ = _analyticsHelper.SendAnalyticsAsync(AnalyticsEventsEnum.FinishBrushAndRevealAllApply, LicenseChecker.Instance.IsTrial);
         }
@@ -167,7 +167,7 @@ namespace Common.Core.Services
                 return;
             }
 
-            string name = $"{TranslatorExtension.Translate("{0}: Strokes Finished")}".FormatWith(customLayoutName);
+            string name = TranslatorExtension.Translate("{0}: Strokes Finished").FormatWith(customLayoutName);
             _historyService.AddStep(name, cancellationToken, addInLastStep: true);
             _= _analyticsHelper.SendAnalyticsAsync(AnalyticsEventsEnum.FinishBrushAndRevealAllApply, LicenseChecker.Instance.IsTrial);
         }

@@ -35,7 +35,7 @@ namespace Common.Core.Services
 		{
 			await _cropManager.CropImage(document, cropAdjustment, cancellationToken);
 
-			string name = $"{TranslatorExtension.Translate("Crop: Apply")}";
+			string name = TranslatorExtension.Translate("Crop: Apply");
 
 			_historyService.AddStep(name, cancellationToken, addInLastStep: true);
 			_= _analyticsHelper.SendAnalyticsAsync(AnalyticsEventsEnum.CropApply, LicenseChecker.Instance.IsTrial);

@@ -83,7 +83,7 @@ namespace Common.Core.Services
 			var name = document.Layers.FirstOrDefault(x => x.ID == layerID).Name;
 			// The format string is translated first and the layer name is substituted afterwards,
 			// so translations must keep the {0} placeholder.
-			var nameLine = $"{TranslatorExtension.Translate("{0}: Blend")}".FormatWith(name);
+			var nameLine = TranslatorExtension.Translate("{0}: Blend").FormatWith(name);
 			// The translated blend mode name becomes the step detail; the final true is passed in
 			// the same position that other calls name addInLastStep.
 			_historyService.AddStep(nameLine, cancellationToken, TranslatorExtension.Translate(blendMode.ToString()), true);
@@ -115,7 +115,7 @@ namespace Common.Core.Services
 		{
 			_layersManager.SetFiltersAmount(document, layerID, amount);
 			// Amount is scaled and truncated, e.g. 0.756 gives 75.
-			string name = $"{TranslatorExtension.Translate("{0}: Adjustments Amount + {1}")}".FormatWith(_layersManager.GetLayer(document, layerID).Name, (int)(amount * 100));
+			string name = TranslatorExtension.Translate("{0}: Adjustments Amount + {1}").FormatWith(_layersManager.GetLayer(document, layerID).Name, (int)(amount * 100));
 			_historyService.AddStep(name, cancellationToken, addInLastStep: true);
 		}
 
@@ -123,7 +123,7 @@ namespace Common.Core.Services
 		{
 			_layersManager.SetLayerOpacity(document, layerID, opacity);
 
-			var name = $"{TranslatorExtension.Translate("{0}: Image Opacity")}".FormatWith(_layersManager.GetLayer(document, layerID).Name);
+			var name = TranslatorExtension.Translate("{0}: Image Opacity").FormatWith(_layersManager.GetLayer(document, layerID).Name);
 			// Truncating cast: opacity 0.5 gives "+50", and 0.999 gives "+99".
 			var percent = $"+{(int)(opacity * 100)}";
 			_historyService.AddStep(name, cancellationToken, percent, true);
@@ -145,7 +145,7 @@ namespace Common.Core.Services
 
 			_layersManager.RemoveLayer(document, layer.ID);
 
-			string name = $"{TranslatorExtension.Translate("Layer {0}: Deleted")}".FormatWith(layerName);
+			string name = TranslatorExtension.Translate("Layer {0}: Deleted").FormatWith(layerName);
 			_historyService.AddStep(name, cancellationToken, addInLastStep: true);
 			_ = _analyticsHelper.SendAnalyticsAsync(AnalyticsEventsEnum.DeleteLayer, LicenseChecker.Instance.IsTrial, layer.LayerType.ToString());
 		}
@@ -156,7 +156,7 @@ namespace Common.Core.Services
 
 			// The name is read after adding, so it is the new layer's name on the assumption that
 			// the manager makes it current.
-			var name = $"{TranslatorExtension.Translate("{0}: Added Layer")}".FormatWith(document.CurrentLayer.Name);
+			var name = TranslatorExtension.Translate("{0}: Added Layer").FormatWith(document.CurrentLayer.Name);
 			_historyService.AddStep(name, cancellationToken, addInLastStep: true);
 			_ = _analyticsHelper.SendAnalyticsAsync(AnalyticsEventsEnum.AddLayer, LicenseChecker.Instance.IsTrial);
 		}
@@ -171,7 +171,7 @@ namespace Common.Core.Services
 			// With writeHistory false no step is recorded, but analytics is still sent.
 			if (writeHistory)
 			{
-				string name = $"{TranslatorExtension.Translate("{0}: Added Image Layer")}".FormatWith(document.CurrentLayer.Name);
+				string name = TranslatorExtension.Translate("{0}: Added Image Layer").FormatWith(document.CurrentLayer.Name);
 				_historyService.AddStep(name, cancellationToken, addInLastStep:true);
 			}
 			
@@ -186,7 +186,7 @@ namespace Common.Core.Services
 
 			if (writeHistory)
 			{
-				var name = $"{TranslatorExtension.Translate("{0}: Added Duplicate Layer")}".FormatWith(document.CurrentLayer.Name);
+				var name = TranslatorExtension.Translate("{0}: Added Duplicate Layer").FormatWith(document.CurrentLayer.Name);
 				_historyService.AddStep(name, cancellationToken, addInLastStep: true);
 			}
 		}
@@ -197,7 +197,7 @@ namespace Common.Core.Services
 
 			if (writeHistory)
 			{
-				var name = $"{TranslatorExtension.Translate("{0}: Added Duplicate Layer")}".FormatWith(document.CurrentLayer.Name);
+				var name = TranslatorExtension.Translate("{0}: Added Duplicate Layer").FormatWith(document.CurrentLayer.Name);
 				_historyService.AddStep(name, cancellationToken, addInLastStep: true);
 			}
 		}
@@ -234,7 +234,7 @@ namespace Common.Core.Services
 			List<ILayer> list = document.Layers.ToList();
 			var layer = list.Find(x => x.ID == layerID);
 
-			string name = $"{TranslatorExtension.Translate("{0}: Moved to Position    {1}")}".FormatWith(layer.Name, list.IndexOf(layer) + 1);
+			string name = TranslatorExtension.Translate("{0}: Moved to Position    {1}").FormatWith(layer.Name, list.IndexOf(layer) + 1);
 			_historyService.AddStep(name, cancellationToken, addInLastStep: true);
 		}
 
@@ -292,7 +292,7 @@ namespace Common.Core.Services
 		{
 			await _layersManager.SetLuminosityMaskAsync(document, layerID);
 
-			string name = $"{TranslatorExtension.Translate("Luminosity Mask: Created")}";
+			string name = TranslatorExtension.Translate("Luminosity Mask: Created");
 			_historyService.AddStep(name, cancellationToken, addInLastStep:true);
 			// Not awaited: DontAwait lets the step be recorded without waiting on the network.
 			_analyticsHelper.SendAnalyticsAsync(AnalyticsEventsEnum.CreateLuminosityMask, LicenseChecker.Instance.IsTrial).DontAwait();
@@ -315,7 +315,7 @@ namespace Common.Core.Services
 				await _layersManager.CompleteCloneAndStampAsync
 					(document, cloneAndStampLayerID, tempResultMiplImage, layerName, fileName, cancellationToken);
 
-				string name = $"{TranslatorExtension.Translate("Clone And Stamp: Apply")}";
+				string name = TranslatorExtension.Translate("Clone And Stamp: Apply");
 				_historyService.AddStep(name, cancellationToken, addInLastStep: true);
 				_analyticsHelper.SendAnalyticsAsync(AnalyticsEventsEnum.CloneAndStampApply, LicenseChecker.Instance.IsTrial).DontAwait();
 			}
@@ -361,7 +361,7 @@ namespace Common.Core.Services
 				_layersManager.EndUpdate(document);
 			}
 			
-			string name = $"{TranslatorExtension.Translate("{0}: Added Merged Layer ")}".FormatWith(document.CurrentLayer.Name);
+			string name = TranslatorExtension.Translate("{0}: Added Merged Layer ").FormatWith(document.CurrentLayer.Name);
 			_historyService.AddStep(name, cancellationToken, addInLastStep: true);
 		}
 
@@ -380,7 +380,7 @@ namespace Common.Core.Services
 					shouldBeActivated: true),
 				cancellationToken);
 
-			string name = $"{TranslatorExtension.Translate("{0}: Added Stamped Layer")}".FormatWith(document.CurrentLayer.Name);
+			string name = TranslatorExtension.Translate("{0}: Added Stamped Layer").FormatWith(document.CurrentLayer.Name);
 			_historyService.AddStep(name, cancellationToken, addInLastStep: true);
 			_analyticsHelper.SendAnalyticsAsync(AnalyticsEventsEnum.StampLayers, LicenseChecker.Instance.IsTrial).DontAwait();
 		}
@@ -389,7 +389,7 @@ namespace Common.Core.Services
 		{
 			_layersManager.SetImageMappingMode(document, layerId, imageMappingMode);
 
-			var name = $"{TranslatorExtension.Translate("{0}: Texture Scale Mode Changed to {1}")}"
+			var name = TranslatorExtension.Translate("{0}: Texture Scale Mode Changed to {1}")
 				.FormatWith(_layersManager.GetLayer(document, layerId).Name, imageMappingMode);
 			_historyService.AddStep(name, cancellationToken, addInLastStep: true);
 		}
