@@ -267,8 +267,7 @@ namespace Common.Infrastructure.Logics
 
             try
             {
-                var id = File.ReadAllText(idPath);
-                return id;
+                return File.ReadAllText(idPath);
             }
             catch (Exception e)
             {

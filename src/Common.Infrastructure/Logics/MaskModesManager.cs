@@ -33,8 +33,7 @@ namespace Common.Infrastructure.Logics
         /// </summary>
         public void NavigateToActualMode()
         {
-            NavigationToViewEnum toViewEnum = GetActualMode();
-            NavigationManager.Instance.NavigateToModule(toViewEnum);
+            NavigationManager.Instance.NavigateToModule(GetActualMode());
         }
 
         /// <summary>

@@ -140,8 +140,7 @@ namespace Common.Web.Helpers
 
                         if (additionalData is int)
                         {
-                            int value_ = (int)additionalData;
-                            value = value_.ToString();
+                            value = ((int)additionalData).ToString();
                         }
 
                         dictBase = GetAnalyticsData(screen, category, action, label, value);
@@ -156,8 +155,7 @@ namespace Common.Web.Helpers
 
                         if (additionalData is int)
                         {
-                            int value_ = (int)additionalData;
-                            value = value_.ToString();
+                            value = ((int)additionalData).ToString();
                         }
 
                         dictBase = GetAnalyticsData(screen, category, action, label, value);
@@ -433,8 +431,7 @@ namespace Common.Web.Helpers
         private string GetAppLaunchedLabel()
         {
             string label = string.Empty;
-            PluginEnum currentPlugin = (PluginEnum)PluginHelper.Instance.CurrentPlugin;
-            switch (currentPlugin)
+            switch (PluginHelper.Instance.CurrentPlugin)
             {
                 case PluginEnum.StandAlone:
                     {
