@@ -2,7 +2,6 @@ using Common.Infrastructure.Mediators.Base;
 
 namespace Common.Infrastructure.Mediators.Abstract
 {
-    //GalleryCommandManager
     public abstract class GalleryCommandManager
     {
         /// <summary>

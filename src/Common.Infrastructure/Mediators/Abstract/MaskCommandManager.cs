@@ -2,7 +2,6 @@ using Common.Infrastructure.Mediators.Base;
 
 namespace Common.Infrastructure.Mediators.Abstract
 {
-    //MaskCommandManager
     public abstract class MaskCommandManager
     {
         /// <summary>
